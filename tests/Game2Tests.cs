@@ -1,11 +1,9 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class Game2Tests : Session
 {
-    readonly Game2 game;
     readonly string dealt;
 
     /// <summary>Opens Game2, then gives blue the move with 2 energy and no bonus or state.</summary>
@@ -21,17 +19,7 @@ public class Game2Tests : Session
         Set("state", new bool[5]);
     }
 
-    void Set(string field, object value) => Field(field).SetValue(game, value);
-    T Get<T>(string field) => (T)Field(field).GetValue(game);
-    static FieldInfo Field(string name) => typeof(Game2).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-
     void Hand(params int[] cards) => Set("cardindex", cards);
-
-    static void Place(float x1, float z1, float x2, float z2)
-    {
-        GameObject.Find("Player1").transform.position = new Vector3(x1, 1, z1);
-        GameObject.Find("Player2").transform.position = new Vector3(x2, 1, z2);
-    }
 
     [Fact]
     public void ATurnStartsWithADealtHand()

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 // Scenes, scores and the players' settings are statics shared by every test.
@@ -16,6 +18,8 @@ public class Session : IDisposable
     readonly (int, int, int, bool) player1 = (Player1.speed, Player1.push, Player1.randskill1, Player1.silent);
     readonly (int, int, int, bool) player2 = (Player2.speed, Player2.push, Player2.randskill2, Player2.silent);
     public readonly Host host;
+    /// <summary>The stage script whose private fields a test sets to reach a known hand, draw or side.</summary>
+    protected MonoBehaviour game;
 
     public Session()
     {
@@ -36,6 +40,16 @@ public class Session : IDisposable
     {
         string output = Do(commands);
         return output.Substring(output.LastIndexOf("scene "));
+    }
+
+    protected void Set(string field, object value) => Field(field).SetValue(game, value);
+    protected T Get<T>(string field) => (T)Field(field).GetValue(game);
+    FieldInfo Field(string name) => game.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+    protected static void Place(float x1, float z1, float x2, float z2)
+    {
+        GameObject.Find("Player1").transform.position = new Vector3(x1, 1, z1);
+        GameObject.Find("Player2").transform.position = new Vector3(x2, 1, z2);
     }
 
     public void Dispose()
