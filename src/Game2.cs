@@ -1533,7 +1533,7 @@ public class Game2 : MonoBehaviour
                 }
                 break;
             // Two rounds of blink and push, with the current player's position put back after the
-            // first. Requires 2 energy.
+            // first. Costs 2.
             case 39:
                 {
                     if (energy >= 2)
@@ -1560,6 +1560,7 @@ public class Game2 : MonoBehaviour
                         push(1 + pushplus, turns);
                         // Also sets lockpoint to 1, so the next turn starts with slot 0 locked.
                         locked(1);
+                        breathe(2);
                     }
                 }
                 break;

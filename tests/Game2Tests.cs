@@ -189,6 +189,7 @@ public class Game2Tests : Session
         string screen = Screen("press R");
         Assert.Contains("Player1 at (1, 1, 0) scale (1, 1, 1)\nPlayer2 at (3, 1, 0)", screen);
         Assert.Contains("image Canvas/lock1", screen);
+        Assert.Contains("剩余能量 0 ", screen);
         Place(-3, 0, 0, 0);
         Assert.Contains("Player1 at (-3, 1, 0) scale (1, 1, 1)\nPlayer2 at (0, 1, 0)", Screen("press T"));
         Set("energy", 1);
