@@ -76,12 +76,11 @@ public class Player1 : MonoBehaviour {
         {
             GameObject.Find("Canvas/Player1_Skill2_CoolTime").GetComponent<UnityEngine.UI.Text>().text = "就绪";
         }
-        // Rolls a new second skill after each use. Random.Range(1, 6) gives 1..5, and only 1..3
-        // have an icon or an effect, so 4 or 5 leaves the H key doing nothing but the reroll and
-        // the cooldown reset.
+        // Rolls a new second skill after each use. Random.Range(1, 4) gives 1..3, the skills that
+        // have an icon and an effect.
         if (reloadskill)
         {
-            randskill1 = Random.Range(1, 6);
+            randskill1 = Random.Range(1, 4);
             reloadskill = false;
             switch (randskill1)
             {

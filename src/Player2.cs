@@ -76,9 +76,8 @@ public class Player2 : MonoBehaviour {
 			GameObject.Find ("Canvas/Player2_Skill2_CoolTime").GetComponent<Text>().text = "就绪";
 		}
 		if (reloadskill == true) {
-			// Range(1, 6) yields 1..5; 4 and 5 keep the previous icon and do nothing on Keypad2
-			// except trigger the next reroll.
-			randskill2 = UnityEngine.Random.Range (1, 6);
+			// Range(1, 4) yields 1..3, the skills that have an icon and an effect.
+			randskill2 = UnityEngine.Random.Range (1, 4);
 			reloadskill = false;
 			switch (randskill2) {
 			case 1 : 

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class Game1Tests : Session
@@ -64,8 +65,15 @@ public class Game1Tests : Session
         Assert.Contains("Player1 at (0.5, 1, 0)", screen);
         Assert.Contains("scale (0.85, 1, 0.85)", screen);
         Assert.Contains("text Canvas/Player1_Skill2_CoolTime: 准备中", screen);
-        Assert.InRange(Player1.randskill1, 1, 5);
-        Assert.Contains("image Canvas/Player1_Skill2: " + (Player1.randskill1 <= 3 ? "Game1/" + Player1.randskill1 : "blank"), screen);
+        // Every roll is a skill with an icon, for both players.
+        for (int i = 0; i < 20; i++)
+        {
+            Place(-1, 0, 1, 0);
+            GameObject.Find("Plane").transform.localScale = new Vector3(1, 1, 1);
+            screen = Screen("wait 2", "press H", "press Keypad2");
+            Assert.Contains("image Canvas/Player1_Skill2: Game1/" + Player1.randskill1 + "\n", screen);
+            Assert.Contains("image Canvas/Player2_Skill2: Game1/" + Player2.randskill2 + "\n", screen);
+        }
     }
 
     [Fact]
