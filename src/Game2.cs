@@ -1809,15 +1809,15 @@ public class Game2 : MonoBehaviour
         {
             ending(1);
         }
-        // KeyUp is true for a single frame, so each press moves the camera only speed × that
-        // frame's deltaTime along its own z.
+        // KeyUp is true for a single frame, so each press moves the camera speed / 60 along its
+        // own z, whatever the frame time.
         if (Input.GetKeyUp(KeyCode.KeypadMinus))
         {
-            transform.Translate(0, 0, speed * Time.deltaTime, Space.Self);
+            transform.Translate(0, 0, speed / 60f, Space.Self);
         }
         if (Input.GetKeyUp(KeyCode.KeypadPlus))
         {
-            transform.Translate(0, 0, -speed * Time.deltaTime, Space.Self);
+            transform.Translate(0, 0, -speed / 60f, Space.Self);
         }
     }
 }

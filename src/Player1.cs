@@ -124,30 +124,30 @@ public class Player1 : MonoBehaviour {
                 float x = player1.transform.position.x - player2.transform.position.x;
                 float z = player1.transform.position.z - player2.transform.position.z;
                 // A push works only within 3 units on the xz plane. It moves player2 diagonally
-                // away by push * deltaTime on each axis, so its size depends on the frame time.
+                // away by push / 60 on each axis, whatever the frame time.
                 if (Mathf.Sqrt(Mathf.Pow(x, 2) + Mathf.Pow(z, 2)) <= 3)
                 {
                     if (player1.transform.position.x > player2.transform.position.x)
                     {
                         if (player1.transform.position.z > player2.transform.position.z)
                         {
-                            player2.transform.Translate(-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                            player2.transform.Translate(-push / 60f, 0, -push / 60f, Space.World);
                         }
                         else
                         {
 
-                            player2.transform.Translate(-push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                            player2.transform.Translate(-push / 60f, 0, push / 60f, Space.World);
                         }
                     }
                     else
                     {
                         if (player1.transform.position.z > player2.transform.position.z)
                         {
-                            player2.transform.Translate(push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                            player2.transform.Translate(push / 60f, 0, -push / 60f, Space.World);
                         }
                         else
                         {
-                            player2.transform.Translate(push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                            player2.transform.Translate(push / 60f, 0, push / 60f, Space.World);
                         }
                     }
                 }
@@ -217,26 +217,26 @@ public class Player1 : MonoBehaviour {
                         {
                             if (player1.transform.position.z > player2.transform.position.z)
                             {
-                                player1.transform.Translate(-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(-push / 60f, 0, -push / 60f, Space.World);
+                                player2.transform.Translate(push / 60f, 0, push / 60f, Space.World);
                             }
                             else
                             {
-                                player1.transform.Translate(-push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(-push / 60f, 0, push / 60f, Space.World);
+                                player2.transform.Translate(push / 60f, 0, -push / 60f, Space.World);
                             }
                         }
                         else
                         {
                             if (player1.transform.position.z > player2.transform.position.z)
                             {
-                                player1.transform.Translate(push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(-push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(push / 60f, 0, -push / 60f, Space.World);
+                                player2.transform.Translate(-push / 60f, 0, push / 60f, Space.World);
                             }
                             else
                             {
-                                player1.transform.Translate(push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(push / 60f, 0, push / 60f, Space.World);
+                                player2.transform.Translate(-push / 60f, 0, -push / 60f, Space.World);
                             }
                         }
                         plane.transform.localScale -= new Vector3(0.15f, 0, 0.15f);
@@ -246,26 +246,26 @@ public class Player1 : MonoBehaviour {
                         {
                             if (player1.transform.position.z > player2.transform.position.z)
                             {
-                                player1.transform.Translate(push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(push / 60f, 0, push / 60f, Space.World);
+                                player2.transform.Translate(-push / 60f, 0, -push / 60f, Space.World);
                             }
                             else
                             {
-                                player1.transform.Translate(push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(-push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(push / 60f, 0, -push / 60f, Space.World);
+                                player2.transform.Translate(-push / 60f, 0, push / 60f, Space.World);
                             }
                         }
                         else
                         {
                             if (player1.transform.position.z > player2.transform.position.z)
                             {
-                                player1.transform.Translate(-push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(-push / 60f, 0, push / 60f, Space.World);
+                                player2.transform.Translate(push / 60f, 0, -push / 60f, Space.World);
                             }
                             else
                             {
-                                player1.transform.Translate(-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.World);
-                                player2.transform.Translate(push * Time.deltaTime, 0, push * Time.deltaTime, Space.World);
+                                player1.transform.Translate(-push / 60f, 0, -push / 60f, Space.World);
+                                player2.transform.Translate(push / 60f, 0, push / 60f, Space.World);
                             }
                         }
                         plane.transform.localScale -= new Vector3(0.15f, 0, 0.15f);

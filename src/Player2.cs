@@ -113,18 +113,17 @@ public class Player2 : MonoBehaviour {
 				if (Mathf.Sqrt (Mathf.Pow (xx, 2) + Mathf.Pow (zz, 2)) <= 3.0f) {
 					if (player1.transform.position.x > player2.transform.position.x) {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							// The opponent is moved away on both axes by push * deltaTime, so the
-							// shove size depends on frame time; at push 60 and 0.016 s that is
-							// about 0.96 per axis.
-							player2.transform.Translate (-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							// The opponent is moved away on both axes by push / 60, whatever the
+							// frame time; at push 60 that is 1 per axis.
+							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player2.transform.Translate (-push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						}
 					} else {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							player2.transform.Translate (push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player2.transform.Translate (push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						}
 					}
 				}
@@ -188,23 +187,23 @@ public class Player2 : MonoBehaviour {
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
 					break;
 				case 2 : 
-					// Case 2 moves both players toward each other by push * deltaTime; case 3
+					// Case 2 moves both players toward each other by push / 60; case 3
 					// moves them apart.
 					if (player1.transform.position.x > player2.transform.position.x) {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (-push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						}
 					} else {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (-push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						}
 					}
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
@@ -212,19 +211,19 @@ public class Player2 : MonoBehaviour {
 				case 3 : 		
 					if (player1.transform.position.x > player2.transform.position.x) {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (-push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						}
 					} else {
 						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (-push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (-push * Time.deltaTime, 0, -push * Time.deltaTime, Space.Self);
-							player2.transform.Translate (push * Time.deltaTime, 0, push * Time.deltaTime, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						}
 					}
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
