@@ -23,6 +23,8 @@ public class Game1 : MonoBehaviour {
 	float restarttimer=3;
 
 	bool isscored;
+	// Keeps ending from asking for the next scene again on the frames before it replaces this one.
+	bool isloading;
 	// Use this for initialization
 	void Start () {
 		player1 = GameObject.Find ("Player1");
@@ -50,7 +52,8 @@ public class Game1 : MonoBehaviour {
 			GameObject.Find ("Canvas/Panel/ftext").GetComponent<Text> ().text = (int)restarttimer + "秒后重新开始";
 			if (restarttimer > 0)
 				restarttimer -= Time.deltaTime;
-			else {
+			else if (!isloading) {
+				isloading = true;
 				Application.LoadLevelAsync ("Game1");
 			}
 		}
@@ -58,7 +61,8 @@ public class Game1 : MonoBehaviour {
 			GameObject.Find ("Canvas/Panel/ftext").GetComponent<Text> ().text = (int)restarttimer + "秒后进行下一场\n方块竞技：突袭";
 			if (restarttimer > 0)
 				restarttimer -= Time.deltaTime;			
-			else {
+			else if (!isloading) {
+				isloading = true;
 				Application.LoadLevelAsync ("Game2");
 			}
 		}

@@ -112,6 +112,10 @@ public class Game2 : MonoBehaviour
     /// stays below the board.
     /// </summary>
     bool isscored;
+    /// <summary>
+    /// Makes sure the next scene is asked for once, though ending runs on until it replaces this one.
+    /// </summary>
+    bool isloading;
     void Start()
     {
         GameObject.Find("toMenu").GetComponent<Button>().onClick.AddListener(tomenu);
@@ -176,9 +180,9 @@ public class Game2 : MonoBehaviour
             {
                 restarttimer -= Time.deltaTime;
             }
-            else
+            else if (!isloading)
             {
-                // Can be called on more than one frame before the new scene replaces this one.
+                isloading = true;
                 SceneManager.LoadSceneAsync("Game2");
             }
         }
@@ -189,8 +193,9 @@ public class Game2 : MonoBehaviour
             {
                 restarttimer -= Time.deltaTime;
             }
-            else
+            else if (!isloading)
             {
+                isloading = true;
                 SceneManager.LoadSceneAsync("Game3");
             }
         }

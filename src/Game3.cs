@@ -55,6 +55,10 @@ public class Game3 : MonoBehaviour
     /// score.
     /// </summary>
     bool isscored;
+    /// <summary>
+    /// Makes sure the next scene is asked for once, though ending runs on until it replaces this one.
+    /// </summary>
+    bool isloading;
     bool allowpick = true;
     bool allowjump = true;
     /// <summary>
@@ -112,10 +116,11 @@ public class Game3 : MonoBehaviour
             {
                 restarttimer -= Time.deltaTime;
             }
-            else
+            else if (!isloading)
             {
                 // In a single match the same duel restarts; in quick-game mode the next scene is
                 // Game1.
+                isloading = true;
                 Application.LoadLevelAsync("Game3");
             }
         }
@@ -126,8 +131,9 @@ public class Game3 : MonoBehaviour
             {
                 restarttimer -= Time.deltaTime;
             }
-            else
+            else if (!isloading)
             {
+                isloading = true;
                 Application.LoadLevelAsync("Game1");
             }
         }
