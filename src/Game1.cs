@@ -67,19 +67,22 @@ public class Game1 : MonoBehaviour {
 			}
 		}
 
-		// isscored keeps the per-frame calls from adding more than one point per round.
+		// isscored keeps the per-frame calls from adding more than one point per round, or from
+		// changing the winner shown.
 		switch (x) {
 		case 0:
-			if (!isscored)
+			if (!isscored) {
 				Select.p2score++;
+				GameObject.Find ("Canvas/Panel/winner").GetComponent<Text> ().text = p2color+"红方胜利"+endcolor;
+			}
 			isscored = true;
-			GameObject.Find ("Canvas/Panel/winner").GetComponent<Text> ().text = p2color+"红方胜利"+endcolor;
 			break;
 		case 1:
-			if (!isscored)
+			if (!isscored) {
 				Select.p1score++;
+				GameObject.Find ("Canvas/Panel/winner").GetComponent<Text> ().text = p1color+"蓝方胜利"+endcolor;
+			}
 			isscored = true;
-			GameObject.Find ("Canvas/Panel/winner").GetComponent<Text> ().text = p1color+"蓝方胜利"+endcolor;
 			break;
 		}
 
@@ -91,12 +94,11 @@ public class Game1 : MonoBehaviour {
 		// Resetting rotation every frame keeps both players upright.
 		player1.transform.rotation = Quaternion.AngleAxis (0, Vector3.up);
 		player2.transform.rotation = Quaternion.AngleAxis (0, Vector3.up);
+		// One check runs a frame, so the countdown ticks once; if both fall in one frame, red wins.
 		if (player1.transform.position.y<-1) {
 			ending (0);
 		}
-		// Both checks run, so if both fall in one frame the later call sets the winner text, while
-		// only the first one scores.
-		if (player2.transform.position.y<-1) {
+		else if (player2.transform.position.y<-1) {
 			ending (1);
 		}
 	}

@@ -108,8 +108,8 @@ public class Game2 : MonoBehaviour
     /// </summary>
     float restarttimer = 3;
     /// <summary>
-    /// Makes sure a win is scored once, even though ending runs again every frame while the loser
-    /// stays below the board.
+    /// Makes sure a win is scored and shown once, even though ending runs again every frame while
+    /// the loser stays below the board.
     /// </summary>
     bool isscored;
     /// <summary>
@@ -208,16 +208,16 @@ public class Game2 : MonoBehaviour
                 {
                     Select.p2score++;
                     isscored = true;
+                    GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p2color + "红方胜利" + endcolor;
                 }
-                GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p2color + "红方胜利" + endcolor;
                 break;
             case 1:
                 if (!isscored)
                 {
                     Select.p1score++;
                     isscored = true;
+                    GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p1color + "蓝方胜利" + endcolor;
                 }
-                GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p1color + "蓝方胜利" + endcolor;
                 break;
         }
         // Shown as blue : red.
@@ -1805,12 +1805,13 @@ public class Game2 : MonoBehaviour
                 cardcs[5].GetComponent<Text>().text = " 6";
                 break;
         }
-        // Falling off the board loses: player1 falling gives ending(0), so red wins.
+        // Falling off the board loses: player1 falling gives ending(0), so red wins. One check runs
+        // a frame, so if both fall together red wins and the countdown ticks once.
         if (player1.transform.position.y < -1)
         {
             ending(0);
         }
-        if (player2.transform.position.y < -1)
+        else if (player2.transform.position.y < -1)
         {
             ending(1);
         }

@@ -102,8 +102,8 @@ public class Game3 : MonoBehaviour
             ph.SetActive(false);
     }
     /// <summary>
-    /// Called every frame once a side has won. x is the winner: 0 red, 1 blue. The score is raised
-    /// once, guarded by isscored; the timer and label refresh each call.
+    /// Called every frame once a side has won. x is the winner: 0 red, 1 blue. The score and the
+    /// winner label are set once, guarded by isscored; the timer refreshes each call.
     /// </summary>
     public void ending(int x)
     {
@@ -144,16 +144,16 @@ public class Game3 : MonoBehaviour
                 {
                     Select.p2score++;
                     isscored = true;
+                    GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p2color + "红方胜利" + endcolor;
                 }
-                GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p2color + "红方胜利" + endcolor;
                 break;
             case 1:
                 if (!isscored)
                 {
                     Select.p1score++;
                     isscored = true;
+                    GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p1color + "蓝方胜利" + endcolor;
                 }
-                GameObject.Find("Canvas/Panel/winner").GetComponent<Text>().text = p1color + "蓝方胜利" + endcolor;
                 break;
         }
         GameObject.Find("Canvas/Panel/score").GetComponent<Text>().text = Select.p1score + " : " + Select.p2score;
@@ -601,14 +601,13 @@ public class Game3 : MonoBehaviour
                 }
                 break;
         }
-        // Both checks run every frame, so ending keeps being called after the win. If both
-        // conditions hold in the same frame, ending(1) runs last and sets the label, but the score
-        // goes to whichever call came first.
+        // ending keeps being called every frame after the win, once a frame. If both conditions
+        // hold in the same frame, the first check runs alone and red wins.
         if (player1.transform.position.y < -1 || p2energy >= 60)
         {
             ending(0);
         }
-        if (player2.transform.position.y < -1 || p1energy >= 60)
+        else if (player2.transform.position.y < -1 || p1energy >= 60)
         {
             ending(1);
         }
