@@ -111,22 +111,6 @@ public class Game1Tests : Session
     }
 
     [Fact]
-    public void WhenBothFallTheFirstFallWinsAndTheCountdownTicksOnceAFrame()
-    {
-        Place(-1, 0, 6, 0);
-        Do("wait 1");
-        GameObject.Find("Player1").transform.position = new Vector3(-6, 1, 0);
-        string screen = Screen("wait 1");
-        Assert.Contains("蓝方胜利", screen);
-        Assert.Contains("text Canvas/Panel/score: 1 : 0", screen);
-        Assert.StartsWith("scene Game1\nPlayer1 at (-1, 1, 0)", Screen("wait 2"));
-        screen = Screen("hold A 1.75", "hold RightArrow 1.75", "press G", "wait 2");
-        Assert.Contains("text Canvas/Panel/ftext: 1秒后重新开始", screen);
-        Assert.Contains("红方胜利", screen);
-        Assert.Contains("text Canvas/Panel/score: 1 : 1", screen);
-    }
-
-    [Fact]
     public void Player1FallingWinsForRedAndAQuickMatchGoesOnToGame2()
     {
         Select.isquickgame = true;

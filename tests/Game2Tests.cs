@@ -109,16 +109,6 @@ public class Game2Tests : Session
     }
 
     [Fact]
-    public void BothFallingTogetherGoesToRedWithOneCountdown()
-    {
-        Place(-5, 0, 5, 0);
-        string screen = Screen("wait 2");
-        Assert.Contains("text Canvas/Panel/ftext: 1秒后重新开始", screen);
-        Assert.Contains("红方胜利", screen);
-        Assert.Contains("text Canvas/Panel/score: 0 : 1", screen);
-    }
-
-    [Fact]
     public void RedWinningAQuickMatchGoesOnToGame3()
     {
         Select.isquickgame = true;

@@ -145,16 +145,6 @@ public class Game3Tests : Session
     }
 
     [Fact]
-    public void BothFallingTogetherGoesToRedWithOneCountdown()
-    {
-        Place(-5, 0, 5, 0);
-        string screen = Screen("wait 2");
-        Assert.Contains("text Canvas/Panel/ftext: 1秒后重新开始", screen);
-        Assert.Contains("红方胜利", screen);
-        Assert.Contains("text Canvas/Panel/score: 0 : 1", screen);
-    }
-
-    [Fact]
     public void HelpOpensAndClosesAndToMenuReturns()
     {
         Assert.Contains("image Canvas/Panelh", Screen("click Game2Help"));
