@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// shared match score held in Select's static fields.
 /// </summary>
 public class MainMenu : MonoBehaviour {
-    GameObject p1;
-    GameObject p2;
+    GameObject psettings;
+    GameObject pabout;
     public AudioClip click;
     public AudioSource source;
     public static bool returntomenu;
@@ -19,14 +19,12 @@ public class MainMenu : MonoBehaviour {
         GameObject.Find("toSettings").GetComponent<Button>().onClick.AddListener(tosettings);
         GameObject.Find("toAbout").GetComponent<Button>().onClick.AddListener(toabout);
         GameObject.Find("Breloadscore").GetComponent<Button>().onClick.AddListener(reloadscore);
-        GameObject gameObject1 = GameObject.Find("click");
-        GameObject gameObject2 = GameObject.Find("endgame");
         // Panels are found while still active, then hidden. GameObject.Find does not find inactive
         // objects, so this order matters.
-        p1 = GameObject.Find("Canvas/Psettings");
-        p1.SetActive(false);
-        p2 = GameObject.Find("Canvas/Pabout");
-        p2.SetActive(false);
+        psettings = GameObject.Find("Canvas/Psettings");
+        psettings.SetActive(false);
+        pabout = GameObject.Find("Canvas/Pabout");
+        pabout.SetActive(false);
     }
     
     // Update is called once per frame
@@ -46,22 +44,22 @@ public class MainMenu : MonoBehaviour {
     void tosettings()
     {
         source.PlayOneShot(click);
-        if (!p1.activeInHierarchy)
+        if (!psettings.activeInHierarchy)
         {
-            p1.SetActive(true);
+            psettings.SetActive(true);
             GameObject.Find("Canvas/Psettings/scores").GetComponent<Text>().text = "蓝方 " + Select.p1score + " : " + Select.p2score + " 红方";
         }
         else
-            p1.SetActive(false);
+            psettings.SetActive(false);
     }
 
     void toabout()
     {
         source.PlayOneShot(click);
-        if (!p2.activeInHierarchy)
-            p2.SetActive(true);
+        if (!pabout.activeInHierarchy)
+            pabout.SetActive(true);
         else
-            p2.SetActive(false);
+            pabout.SetActive(false);
     }
 
     /// <summary>
