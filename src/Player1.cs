@@ -51,13 +51,13 @@ public class Player1 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // The sprites are loaded by path every frame.
-        Sprite cor = Resources.Load("Game1/1", typeof(Sprite)) as Sprite;
-        Sprite nap = Resources.Load("Game1/2", typeof(Sprite)) as Sprite;
-        Sprite rel = Resources.Load("Game1/3", typeof(Sprite)) as Sprite;
-        Sprite non = Resources.Load("Game1/#0", typeof(Sprite)) as Sprite;
-        Sprite big = Resources.Load("Game1/#1", typeof(Sprite)) as Sprite;
-        Sprite sma = Resources.Load("Game1/#2", typeof(Sprite)) as Sprite;
-        Sprite sil = Resources.Load("Game1/#3", typeof(Sprite)) as Sprite;
+        Sprite skill1Pic = Resources.Load("Game1/1", typeof(Sprite)) as Sprite;
+        Sprite skill2Pic = Resources.Load("Game1/2", typeof(Sprite)) as Sprite;
+        Sprite skill3Pic = Resources.Load("Game1/3", typeof(Sprite)) as Sprite;
+        Sprite state1Pic = Resources.Load("Game1/#0", typeof(Sprite)) as Sprite;
+        Sprite state2Pic = Resources.Load("Game1/#1", typeof(Sprite)) as Sprite;
+        Sprite state3Pic = Resources.Load("Game1/#2", typeof(Sprite)) as Sprite;
+        Sprite state4Pic = Resources.Load("Game1/#3", typeof(Sprite)) as Sprite;
         if (timer1 < cooldown)
         {
             timer1 += Time.deltaTime;
@@ -85,13 +85,13 @@ public class Player1 : MonoBehaviour {
             switch (randskill1)
             {
                 case 1:
-                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = cor;
+                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = skill1Pic;
                     break;
                 case 2:
-                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = nap;
+                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = skill2Pic;
                     break;
                 case 3:
-                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = rel;
+                    GameObject.Find("Player1_Skill2").GetComponent<UnityEngine.UI.Image>().sprite = skill3Pic;
                     break;
             }
         }
@@ -168,7 +168,7 @@ public class Player1 : MonoBehaviour {
                         player1.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                         push = 180;
                         speed = 1;
-                        state.GetComponent<UnityEngine.UI.Image>().sprite = big;
+                        state.GetComponent<UnityEngine.UI.Image>().sprite = state2Pic;
                         break;
                     case 2:
                         for (int i = 0; i <= 3; i++)
@@ -178,7 +178,7 @@ public class Player1 : MonoBehaviour {
                         player1.transform.localScale = new Vector3(0.17f, 0.17f, 0.17f);
                         push = 20;
                         speed = 3;
-                        state.GetComponent<UnityEngine.UI.Image>().sprite = sma;
+                        state.GetComponent<UnityEngine.UI.Image>().sprite = state3Pic;
                         break;
                     case 3:
                         for (int i = 0; i <= 3; i++)
@@ -186,14 +186,14 @@ public class Player1 : MonoBehaviour {
                             reload(i);
                         }
                         silent = true;
-                        state.GetComponent<UnityEngine.UI.Image>().sprite = sil;
+                        state.GetComponent<UnityEngine.UI.Image>().sprite = state4Pic;
                         break;
                     default:
                         for (int i = 0; i <= 3; i++)
                         {
                             reload(i);
                         }
-                        state.GetComponent<UnityEngine.UI.Image>().sprite = non;
+                        state.GetComponent<UnityEngine.UI.Image>().sprite = state1Pic;
                         break;
                 }
             }
