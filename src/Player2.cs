@@ -3,29 +3,27 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Controls the player on the Player2 object with the arrow keys and keypad; here player1 is that
-/// own object and player2 is the opponent.
+/// Controls the player on the Player2 object with the arrow keys and keypad; player1 is the
+/// opponent.
 /// </summary>
 public class Player2 : MonoBehaviour {
-	GameObject player1;
 	GameObject player2;
+	GameObject player1;
 	GameObject plane;
 	GameObject state;
 	public static int speed = 2;
 	public static int push = 60;
 	public static float cooldown = 2.0f;
-	private float timer1 = 3.0f;
 	private float timer2 = 3.0f;
+	private float timer1 = 3.0f;
 	bool reloadskill = false;
 	int randstate;
 	public static int randskill2 = 2;
 	public static bool silent = false;
 	// Use this for initialization
 	void Start () {
-		// The names are crossed on purpose in effect: player1 holds "Player2", so every move and
-		// push below acts on this player first.
-		player1  = GameObject.Find ("Player2");
-		player2 = GameObject.Find ("Player1");
+		player2  = GameObject.Find ("Player2");
+		player1 = GameObject.Find ("Player1");
 		plane = GameObject.Find ("Plane");
 		state = GameObject.Find ("Player2_state");
 	}
@@ -40,12 +38,12 @@ public class Player2 : MonoBehaviour {
 		case 1 : 
 			push = 60;
 			speed = 2;
-			player1.transform.localScale = new Vector3 (0.5f,0.5f,0.5f);
+			player2.transform.localScale = new Vector3 (0.5f,0.5f,0.5f);
 			break;
 		case 2 : 
 			push = 60;
 			speed = 2;
-			player1.transform.localScale = new Vector3 (0.5f,0.5f,0.5f);
+			player2.transform.localScale = new Vector3 (0.5f,0.5f,0.5f);
 			break;
 		case 3 : 
 			silent = false;
@@ -63,14 +61,14 @@ public class Player2 : MonoBehaviour {
 		Sprite state4Pic = Resources.Load ("Game1/#3", typeof(Sprite)) as Sprite;
 		// Both timers start at 3, above the 2 second cooldown, so both skills read ready on the
 		// first frame.
-		if (timer2 < cooldown) {
-			timer2 += Time.deltaTime;
+		if (timer1 < cooldown) {
+			timer1 += Time.deltaTime;
 			GameObject.Find ("Canvas/Player2_Skill1_CoolTime").GetComponent<Text>().text = "准备中";
 		} else {
 			GameObject.Find ("Canvas/Player2_Skill1_CoolTime").GetComponent<Text>().text = "就绪";
 		}
-		if (timer1 < cooldown) {
-			timer1 += Time.deltaTime;
+		if (timer2 < cooldown) {
+			timer2 += Time.deltaTime;
 			GameObject.Find ("Canvas/Player2_Skill2_CoolTime").GetComponent<Text>().text = "准备中";
 		} else {
 			GameObject.Find ("Canvas/Player2_Skill2_CoolTime").GetComponent<Text>().text = "就绪";
@@ -92,42 +90,42 @@ public class Player2 : MonoBehaviour {
 			}
 		}
 		if (Input.GetKey (KeyCode.LeftArrow)) {
-			player1.transform.Translate (-speed * Time.deltaTime, 0, 0, Space.Self);
+			player2.transform.Translate (-speed * Time.deltaTime, 0, 0, Space.Self);
 		}
 		if (Input.GetKey (KeyCode.RightArrow)) {
-			player1.transform.Translate (speed * Time.deltaTime, 0, 0, Space.Self);
+			player2.transform.Translate (speed * Time.deltaTime, 0, 0, Space.Self);
 		}
 		if (Input.GetKey (KeyCode.UpArrow)) {
-			player1.transform.Translate (0, 0, speed * Time.deltaTime, Space.Self);
+			player2.transform.Translate (0, 0, speed * Time.deltaTime, Space.Self);
 		}
 		if (Input.GetKey (KeyCode.DownArrow)) {
-			player1.transform.Translate (0, 0, -speed * Time.deltaTime, Space.Self);
+			player2.transform.Translate (0, 0, -speed * Time.deltaTime, Space.Self);
 		}
 		if (Input.GetKeyUp (KeyCode.Keypad1)) {
 			// y above -1 means this player is still on the platform; a fallen player cannot push.
-			if (player1.transform.position.y > -1f && timer2 >= cooldown) {
-				float xx = player1.transform.position.x - player2.transform.position.x;
-				float zz = player1.transform.position.z - player2.transform.position.z;
+			if (player2.transform.position.y > -1f && timer1 >= cooldown) {
+				float xx = player2.transform.position.x - player1.transform.position.x;
+				float zz = player2.transform.position.z - player1.transform.position.z;
 				// Push only lands within a horizontal distance of 3; the cooldown and plane shrink
 				// still apply on a miss.
 				if (Mathf.Sqrt (Mathf.Pow (xx, 2) + Mathf.Pow (zz, 2)) <= 3.0f) {
-					if (player1.transform.position.x > player2.transform.position.x) {
-						if (player1.transform.position.z > player2.transform.position.z) {
+					if (player2.transform.position.x > player1.transform.position.x) {
+						if (player2.transform.position.z > player1.transform.position.z) {
 							// The opponent is moved away on both axes by push / 60, whatever the
 							// frame time; at push 60 that is 1 per axis.
-							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						}
 					} else {
-						if (player1.transform.position.z > player2.transform.position.z) {
-							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+						if (player2.transform.position.z > player1.transform.position.z) {
+							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						}
 					}
 				}
-				timer2 = 0f;
+				timer1 = 0f;
 				// Each use shrinks the plane by 0.15 on x and z; nothing here stops the scale
 				// going to zero or negative.
 				plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
@@ -142,7 +140,7 @@ public class Player2 : MonoBehaviour {
 					{
 						reload (i);
 					}
-					player1.transform.localScale = new Vector3 (1.5f, 1.5f, 1.5f);
+					player2.transform.localScale = new Vector3 (1.5f, 1.5f, 1.5f);
 					push = 180;
 					speed = 1;
 					state.GetComponent<Image>().sprite = state2Pic;
@@ -152,7 +150,7 @@ public class Player2 : MonoBehaviour {
 					{
 						reload (i);
 					}
-					player1.transform.localScale = new Vector3 (0.17f, 0.17f, 0.17f);
+					player2.transform.localScale = new Vector3 (0.17f, 0.17f, 0.17f);
 					push = 20;
 					speed = 3;
 					state.GetComponent<Image>().sprite = state3Pic;
@@ -179,51 +177,51 @@ public class Player2 : MonoBehaviour {
 		}
 		if (Input.GetKeyUp (KeyCode.Keypad2)) {
 			// The second skill uses its own timer and is refused while silent.
-			if (player1.transform.position.y > -1f && timer1 >= cooldown && silent == false) {
+			if (player2.transform.position.y > -1f && timer2 >= cooldown && silent == false) {
 				switch (randskill2) {
 				case 1 : 
 					// Teleport sets y to 1 and places this player 0.5 to the opponent's +x side.
-					player1.transform.position = new Vector3(player2.transform.position.x + 0.5f,1f,player2.transform.position.z);
+					player2.transform.position = new Vector3(player1.transform.position.x + 0.5f,1f,player1.transform.position.z);
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
 					break;
 				case 2 : 
 					// Case 2 moves both players toward each other by push / 60; case 3
 					// moves them apart.
-					if (player1.transform.position.x > player2.transform.position.x) {
-						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
-							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+					if (player2.transform.position.x > player1.transform.position.x) {
+						if (player2.transform.position.z > player1.transform.position.z) {
+							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
-							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						}
 					} else {
-						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
-							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+						if (player2.transform.position.z > player1.transform.position.z) {
+							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
-							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						}
 					}
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
 					break;
 				case 3 : 		
-					if (player1.transform.position.x > player2.transform.position.x) {
-						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
-							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+					if (player2.transform.position.x > player1.transform.position.x) {
+						if (player2.transform.position.z > player1.transform.position.z) {
+							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
-							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
 						}
 					} else {
-						if (player1.transform.position.z > player2.transform.position.z) {
-							player1.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
-							player2.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
+						if (player2.transform.position.z > player1.transform.position.z) {
+							player2.transform.Translate (-push / 60f, 0, push / 60f, Space.Self);
+							player1.transform.Translate (push / 60f, 0, -push / 60f, Space.Self);
 						} else {
-							player1.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
-							player2.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
+							player2.transform.Translate (-push / 60f, 0, -push / 60f, Space.Self);
+							player1.transform.Translate (push / 60f, 0, push / 60f, Space.Self);
 						}
 					}
 					plane.transform.localScale = plane.transform.localScale - new Vector3 (0.15f, 0, 0.15f);
@@ -231,7 +229,7 @@ public class Player2 : MonoBehaviour {
 				}
 				// A new second skill is rolled on the next frame, after this one is spent.
 				reloadskill = true;	
-				timer1 = 0f;
+				timer2 = 0f;
 			}
 		}
 	}
