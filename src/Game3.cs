@@ -111,7 +111,7 @@ public class Game3 : MonoBehaviour
         pa.SetActive(true);
         if (!Select.isquickgame)
         {
-            GameObject.Find("Canvas/Panel/ftext").GetComponent<Text>().text = ((int)restarttimer).ToString() + "秒后重新开始";
+            GameObject.Find("Canvas/Panel/ftext").GetComponent<Text>().text = (int)restarttimer + "秒后重新开始";
             if (restarttimer > 0)
             {
                 restarttimer -= Time.deltaTime;
@@ -126,7 +126,7 @@ public class Game3 : MonoBehaviour
         }
         if (Select.isquickgame)
         {
-            GameObject.Find("Canvas/Panel/ftext").GetComponent<Text>().text = ((int)restarttimer).ToString() + "秒后进行下一场\n方块竞技：核心";
+            GameObject.Find("Canvas/Panel/ftext").GetComponent<Text>().text = (int)restarttimer + "秒后进行下一场\n方块竞技：核心";
             if (restarttimer > 0)
             {
                 restarttimer -= Time.deltaTime;
@@ -322,7 +322,7 @@ public class Game3 : MonoBehaviour
             {
                 resteptimer -= Time.deltaTime;
                 st.SetActive(true);
-                GameObject.Find("Canvas/stoptip").GetComponent<Text>().text = "过载！" + ((int)resteptimer).ToString() + "秒后结束回合";
+                GameObject.Find("Canvas/stoptip").GetComponent<Text>().text = "过载！" + (int)resteptimer + "秒后结束回合";
             }
             else
             {
