@@ -22,7 +22,7 @@ public class Game3 : MonoBehaviour
     int steps = 1;
     /// <summary>
     /// Draw counts per colour group, indexed 0..3; any slot reaching 2 overloads the turn in
-    /// Update. Cleared in ed at every turn change.
+    /// Update. Cleared in nextstep at every turn change.
     /// </summary>
     int[] colorcard = new int[4];
     /// <summary>
@@ -36,7 +36,7 @@ public class Game3 : MonoBehaviour
     bool endgame;
     /// <summary>
     /// Energy banked by draws this turn, added to the current side only when the turn is ended by
-    /// choice. An overload discards it, because ed resets it to 0.
+    /// choice. An overload discards it, because nextstep resets it to 0.
     /// </summary>
     int gainenergy;
     GameObject pa;
@@ -303,7 +303,7 @@ public class Game3 : MonoBehaviour
                         break;
                 }
             }
-            ed();
+            nextstep();
         }
     }
 
@@ -311,7 +311,7 @@ public class Game3 : MonoBehaviour
     /// Runs while a turn is overloaded. It counts resteptimer down from 2 seconds, then ends the
     /// turn without applying cards or banking energy. Update sets alive back to true after each
     /// call, so the overload must be found again next frame from colorcard, which stays set until
-    /// ed clears it.
+    /// nextstep clears it.
     /// </summary>
     void stopstep()
     {
@@ -328,7 +328,7 @@ public class Game3 : MonoBehaviour
             {
                 lockkey = false;
                 st.SetActive(false);
-                ed();
+                nextstep();
                 resteptimer = 2f;
 
             }
@@ -339,7 +339,7 @@ public class Game3 : MonoBehaviour
     /// Hands the turn to the other side and clears every per-turn value. It must run after endstep
     /// applies energy, since it zeroes gainenergy.
     /// </summary>
-    void ed()
+    void nextstep()
     {
         for (int i = 0; i < 4; i++)
         {
