@@ -1411,8 +1411,7 @@ public class Game2 : MonoBehaviour
             // energy 2 does nothing.
             case 33:
                 {
-                    int i = energy % 2;
-                    if (i != 0)
+                    if (energy % 2 != 0)
                     {
                         push(2 + pushplus, turns);
                     }
@@ -1518,8 +1517,7 @@ public class Game2 : MonoBehaviour
             // Free, but blinks only when energy is odd.
             case 37:
                 {
-                    int i = energy % 2;
-                    if (i != 0)
+                    if (energy % 2 != 0)
                     {
                         blink();
                     }
